@@ -20,6 +20,19 @@ namespace OPOS.Proxy.IBMMSR
 		//------------------------
 		//---Base Level Methods--
 		//------------------------
+		public int Open(string deviceName)
+		{
+			int result;
+			MSR = new OPOSMSR();
+			MSR.DataEvent += dataOccurred;
+			MSR.ErrorEvent += errorOccurred;
+			MSR.StatusUpdateEvent += statusUpdateOccurred;
+			result = MSR.Open(deviceName);
+			MSR.ClaimDevice(1000);
+			MSR.DeviceEnabled = true;
+			MSR.DataEventEnabled = true;
+			return result;
+		}
 		public int Close()
 		{
 			int result;
@@ -47,6 +60,7 @@ namespace OPOS.Proxy.IBMMSR
 				default: 
 					break;
 			}
+			LogMessage(this, new MSRLogEventArgs(msg, 'I'));
 		}
 		
 		
