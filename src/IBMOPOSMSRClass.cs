@@ -36,8 +36,8 @@ namespace OPOS.Proxy.IBMMSR
 		public int Close()
 		{
 			int result;
-            MSR.DeviceEnabled = true;
-            MSR.DataEventEnabled = true;
+            MSR.DeviceEnabled = false;
+            MSR.DataEventEnabled = false;
 
 			result = MSR.Close();
 			return result;
@@ -66,13 +66,13 @@ namespace OPOS.Proxy.IBMMSR
 		
 		private void dataOccurred(int e)
 		{
-			// Track data is read and forwarded before the device is re-enabled for the next swipe.
+			// Track data is read and forwarded before data events are re-enabled for the next swipe.
 			Datos();
 			try
 			{
                 // Re-enabling after each data event lets the reader accept the next swipe; a
                 // failure here is logged.
-                MSR.DeviceEnabled = true;
+                MSR.DataEventEnabled = true;
             }
 			catch (Exception ex)
 			{

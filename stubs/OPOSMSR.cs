@@ -40,12 +40,19 @@ namespace OposMSR_1_9_Lib
 			return 0;
 		}
 
+		private bool dataEventEnabled, reading;
+
+		// Like the control, delivering a DataEvent sets DataEventEnabled back to false.
 		public bool DataEventEnabled
 		{
 			set
 			{
+				dataEventEnabled = value;
+				if (reading)
+					return;
+				reading = true;
 				string line;
-				while (DeviceEnabled && (line = Console.ReadLine()) != null)
+				while (dataEventEnabled && DeviceEnabled && (line = Console.ReadLine()) != null)
 				{
 					int response = 0;
 					if (!line.StartsWith("%") && !line.StartsWith(";"))
@@ -62,9 +69,11 @@ namespace OposMSR_1_9_Lib
 						int start2 = line.IndexOf(';', end1 + 1);
 						Track1Data = end1 < 0 ? "" : line.Substring(1, end1 - 1);
 						Track2Data = start2 < 0 ? "" : line.Substring(start2 + 1, line.IndexOf('?', start2) - start2 - 1);
+						dataEventEnabled = false;
 						DataEvent?.Invoke(0);
 					}
 				}
+				reading = false;
 			}
 		}
 	}
