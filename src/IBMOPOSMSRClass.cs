@@ -35,12 +35,10 @@ namespace OPOS.Proxy.IBMMSR
 		}
 		public int Close()
 		{
-			int result;
             MSR.DeviceEnabled = false;
             MSR.DataEventEnabled = false;
 
-			result = MSR.Close();
-			return result;
+			return MSR.Close();
 		}
 		
 		
