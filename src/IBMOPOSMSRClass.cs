@@ -88,10 +88,10 @@ namespace OPOS.Proxy.IBMMSR
 				LogMessage(this, new MSRLogEventArgs(ex.Message, 'E'));
 			}
 		}
-		private void errorOccurred(int e, int e1, int e2, ref int e3)
+		private void errorOccurred(int resultCode, int resultCodeExtended, int errorLocus, ref int errorResponse)
 		{
-            string msg = e.ToString();
-			switch (e)
+            string msg = resultCode.ToString();
+			switch (resultCode)
 			{
 				case (111): 
 					msg += "=OPOS_E_FAILURE"; 
@@ -100,8 +100,8 @@ namespace OPOS.Proxy.IBMMSR
 					msg += "=OPOS_E_EXTENDED"; 
 				break;
 			}
-            string msgExt = e1.ToString();
-            switch (e1)
+            string msgExt = resultCodeExtended.ToString();
+            switch (resultCodeExtended)
             {
                 case (201):
                     msgExt += "=OPOS_EMSR_START";
